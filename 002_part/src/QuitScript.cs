@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class QuitScript : MonoBehaviour {
+	public void Execute()
+	{
+		Application.Quit();
+	}
+}
