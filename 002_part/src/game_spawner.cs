@@ -43,7 +43,7 @@ public class game_spawner : MonoBehaviour {
 	private void Spawn()
 	{
 		_realTimer = Timer;
-		if(PlayerPrefs.GetInt("Zombies") < 40)
+		if(PlayerPrefs.GetInt("Zombies") < MaxZombies)
 		{
 			Instantiate(Enemies[Random.Range(0, Enemies.Length)], _t.position, Quaternion.identity);
 			if(Timer > 3)
