@@ -16,8 +16,8 @@ public static class Scenes
 		Host.Scenes.Clear();
 		Host.Scenes.Add(("Menu", Menu));
 		Host.Scenes.Add(("Game1", () => Game(true, null)));
-		Host.Scenes.Add(("Campaign", () => Game(false, "Load2Mission")));
-		Host.Scenes.Add(("Campaign1", () => Game(false, "Load3Mission")));
+		Host.Scenes.Add(("Campaign", () => Game(false, pc => pc.Load2Mission)));
+		Host.Scenes.Add(("Campaign1", () => Game(false, pc => pc.Load3Mission)));
 		Host.Scenes.Add(("Campaign2", () => Game(false, null)));
 		Host.Scenes.Add(("WeaponTest", WeaponTestScene));
 	}
@@ -29,16 +29,13 @@ public static class Scenes
 		canvas.AddComponent<menu_scaleRescale>();
 		GameObject menu = Make("Menu", canvas), settings = Make("Settings", canvas);
 		foreach (string name in new[] { "New Game", "Campaign", "Options", "Exit" })
-			Label(name, menu, 1).gameObject.AddComponent<Button>();
+			Label(name, menu, 1).gameObject.AddComponent<Button>().gameObject.AddComponent<menu_buttons>();
 		// The settings' texts start transparent: they fade in when Options opens them.
 		foreach (string name in new[] { "Back", "Language", "Music", "Sound", "Difficulty", "Graphics Level" })
-			Label(name, settings, 0).gameObject.AddComponent<Button>();
-		foreach (Transform panel in new[] { menu.transform, settings.transform })
-			for (int i = 0; i < panel.childCount; i++)
-				panel.GetChild(i).gameObject.AddComponent<menu_buttons>();
+			Label(name, settings, 0).gameObject.AddComponent<Button>().gameObject.AddComponent<menu_buttons>();
 	}
 
-	static void Game(bool survival, string nextMission)
+	static void Game(bool survival, Func<player_controller, Action> nextMission)
 	{
 		GameObject player = Make("Player", null);
 		player.tag = "Player";
@@ -95,7 +92,7 @@ public static class Scenes
 			Make("WinPanel", win).AddComponent<Image>().enabled = false;
 			Button("QuitWinText", win, "Quit to menu", pc.LoadOutro).interactable = false;
 			if (nextMission != null)
-				Button("NextMissionText", win, "Next mission", nextMission == "Load2Mission" ? pc.Load2Mission : pc.Load3Mission);
+				Button("NextMissionText", win, "Next mission", nextMission(pc));
 		}
 
 		GameObject pause = Make("MENUCanvas", null);
