@@ -42,7 +42,7 @@ public class player_controller : MonoBehaviour {
 
 	
 	public int			missions = 0;
-	public int			time;	
+	public float		time;	
 	private int			goalZ = 50;
 	public bool			firstBoss = false;
 	public bool			secBoss = false;
@@ -202,13 +202,12 @@ public class player_controller : MonoBehaviour {
 			// the next one run in the same frame.
 			if(!survival){
 				if(missions == 0){
-					// time counts down one per frame and is shown divided by 20, so 1200 reads as
-					// 60 seconds.
-					time--;
+					// time counts down 20 per second of game time and is shown divided by 20, so
+					// 1200 reads as 60 seconds; it stops while paused.
+					time -= Time.deltaTime * 20;
 					if(time <= 0){
-						// missionTimer keeps "Mission Complete" on screen: it drops 0.05 per
-						// frame, about 40 frames, and the goal text returns only when it is
-						// exactly 0.
+						// missionTimer keeps "Mission Complete" on screen for 2 seconds of game
+						// time, and the goal text returns only when it is exactly 0.
 						missionTimer = 2;
 						missions++;
 						scoreText.text = "Mission Complete";
@@ -258,7 +257,7 @@ public class player_controller : MonoBehaviour {
 			}else{
 				if(missionTimer == 0){
 					if(missions == 0)
-						scoreText.text = "Survive for " + (time/20).ToString()+ " seconds";
+						scoreText.text = "Survive for " + ((int)time/20).ToString()+ " seconds";
 					else if(missions == 2)
 						scoreText.text = "Kill " + goalZ + " enemies\n"+ PlayerPrefs.GetInt ("ZombiesKilled") + "/" + goalZ;
 					else if(missions == 1)
@@ -269,7 +268,7 @@ public class player_controller : MonoBehaviour {
 			}
 			// Float steps rarely land on exactly 0, so an overshoot below zero is snapped back for
 			// the equality check above.
-			if(missionTimer > 0) missionTimer -= 0.05f;
+			if(missionTimer > 0) missionTimer -= Time.deltaTime;
 			else if(missionTimer < 0) missionTimer = 0;
 
 			
