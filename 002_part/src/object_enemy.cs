@@ -53,7 +53,7 @@ public class object_enemy : MonoBehaviour {
 	{
 		if(deathTimer > 0)
 		{
-			deathTimer -= 0.05f;
+			deathTimer -= Time.deltaTime;
 		}
 		if(deathTimer < 0)
 		{
@@ -62,7 +62,7 @@ public class object_enemy : MonoBehaviour {
 		}
 		if(timer > 0)
 		{
-			timer -= 0.003f;
+			timer -= Time.deltaTime;
 		}
 		if(timer < 0)
 		{
