@@ -189,14 +189,16 @@ public class JobTests
 	{
 		Load("Menu");
 		Play("click New Game", "*800");
-		Assert.True(Player.Health < 100);
+		Assert.Equal(70, Player.Health);
 		GameObject first = GameObject.Find("Zombie(Clone)");
 		Play("mouse0 *40");
 		Assert.True(first.GetComponent<object_enemy>()._dead);
 		Assert.Equal(1, PlayerPrefs.GetInt("ZombiesKilled"));
 		Assert.Equal(10, PlayerPrefs.GetInt("Score"));
 		Assert.NotNull(GameObject.Find("DeathSound(Clone)"));
-		Play("*120");
+		Play("*200");
+		Assert.Contains(first, Host.objects);
+		Play("*60");
 		Assert.DoesNotContain(first, Host.objects);
 		Assert.Equal(1, PlayerPrefs.GetInt("ZombiesKilled"));
 	}
@@ -294,12 +296,18 @@ public class JobTests
 	public void Campaign_missions_lead_to_the_win_screen_and_the_next_mission()
 	{
 		Load("Menu");
-		Play("click Campaign", "c g", "c w", "wheel-", "*1200");
+		Play("click Campaign", "c g", "c w", "wheel-", "*1500");
+		Assert.Equal("Survive for 29 seconds", Shown("ScoreText"));
+		Play("p", "*1500", "click Resume");
+		Assert.Equal("Survive for 29 seconds", Shown("ScoreText"));
+		Play("*1500");
 		Assert.Equal(1, Player.missions);
-		Play("*100");
+		Play("*50");
+		Assert.Equal("Mission Complete", Shown("ScoreText"));
+		Play("*50");
 		Assert.Equal(1, Count("MonsterSpider(Clone)"));
 		ShootUntil(() => Player.missions == 2);
-		Play("*45");
+		Play("*100");
 		Assert.Equal("Kill 65 enemies\n0/65", Shown("ScoreText"));
 		ShootUntil(() => Player.missions == 3);
 		ShootUntil(() => Player.win);
