@@ -38,7 +38,7 @@ public class player_controller : MonoBehaviour {
 
 	public	AudioClip	DieSnd;			
 	private Animation	_tempAnim;
-	private AudioSource	_sndHert;		
+	private AudioSource	_sndHeart;		
 
 	
 	public int			missions = 0;
@@ -78,7 +78,7 @@ public class player_controller : MonoBehaviour {
 
 		tryAgain			= GameObject.Find ("TryAgainText").GetComponent<Button>();
 		quitToMenu			= GameObject.Find ("QuitText").GetComponent<Button>();
-		_sndHert			= GameObject.Find ("SoundHeart").GetComponent<AudioSource>();
+		_sndHeart			= GameObject.Find ("SoundHeart").GetComponent<AudioSource>();
 
 		
 		_cam = transform.FindChild ("FirstPersonCharacter");
@@ -182,15 +182,15 @@ public class player_controller : MonoBehaviour {
 				gameObject.SendMessage("SetHealth", true, SendMessageOptions.DontRequireReceiver);
 				_cam.SendMessage("SetHealth1", true, SendMessageOptions.DontRequireReceiver);
 
-				if(!_sndHert.isPlaying){
-					_sndHert.Play ();
+				if(!_sndHeart.isPlaying){
+					_sndHeart.Play ();
 				}
 			}else {
 				_cam.SendMessage("SetHealth", false, SendMessageOptions.DontRequireReceiver);
 				gameObject.SendMessage("SetHealth", false, SendMessageOptions.DontRequireReceiver);
 				_cam.SendMessage("SetHealth1", false, SendMessageOptions.DontRequireReceiver);
-				if(_sndHert.isPlaying){
-					_sndHert.Stop ();
+				if(_sndHeart.isPlaying){
+					_sndHeart.Stop ();
 				}
 			}
 			// Health 50 gives 0.5; Image clamps fillAmount to 0..1, so health above 100 shows a
@@ -300,7 +300,7 @@ public class player_controller : MonoBehaviour {
 
 			GetComponent<AudioSource>().clip = DieSnd;
 			GetComponent<AudioSource>().Play();
-			_sndHert.Stop();
+			_sndHeart.Stop();
 
 			//Музыка
 			if(PlayerPrefs.GetInt ("Music") == 1){
@@ -387,11 +387,11 @@ public class player_controller : MonoBehaviour {
 	}
 		
 	void SelectWeapon(string WeaponType){ 
-		foreach(GameObject woru in OpenedWeapons){
-			if(woru.name == WeaponType){
+		foreach(GameObject weapon in OpenedWeapons){
+			if(weapon.name == WeaponType){
 				OpenedWeapons[_currentWeapon].SetActive(false);
-				woru.SetActive(true);
-				woru.GetComponent<Animation>().Play("draw");
+				weapon.SetActive(true);
+				weapon.GetComponent<Animation>().Play("draw");
 				break;
 			}
 		}
@@ -404,10 +404,10 @@ public class player_controller : MonoBehaviour {
 	}
 	
 	void TakeWeapon(string WeaponType){ 
-		bool f		= false;
+		bool found	= false;
 		foreach(GameObject w in OpenedWeapons){ 
 			if(w.name == WeaponType){
-				f = true;
+				found = true;
 				// Messages are not sent to inactive objects, so an owned weapon is briefly
 				// activated to receive AddAmmo, then hidden again unless it is the current one.
 				w.SetActive(true); 
@@ -419,7 +419,7 @@ public class player_controller : MonoBehaviour {
 		} 
 		
 		// A weapon not yet owned is added from AllWeapons by matching name.
-		if(!f){ 
+		if(!found){ 
 			for(int o = 0; o < AllWeapons.Count; o++){ 
 				if(AllWeapons[o].name == WeaponType){ 
 					OpenedWeapons.Add(AllWeapons[o]);
