@@ -11,7 +11,6 @@ public class object_enemy : MonoBehaviour {
 	public float AttackDistance = 1.5f;
 	public int reward;
 	public float TimeToDamage = 0.6f;
-	private float _nextDamageAfter = -1;
 	public GameObject GetDamageEffect;
 	private Transform _player;
 	private Transform _t;
@@ -26,7 +25,6 @@ public class object_enemy : MonoBehaviour {
 
 	private float timer;
 	private float deathTimer;
-	NavMeshAgent _na;
 	RaycastHit _hit;
 	public ParticleSystem[] Effects;
 	// Use this for initialization
@@ -40,8 +38,7 @@ public class object_enemy : MonoBehaviour {
 		_a = _model.GetComponent <Animator>();
 		_audio = GetComponent<AudioSource>();
 		PlayerPrefs.SetInt("Zombies", PlayerPrefs.GetInt("Zombies") + 1);
-		_na = GetComponent<NavMeshAgent>();
-        _na.speed*= Mathf.Clamp(PlayerPrefs.GetFloat("ZombiesModifier")/1.75f, 1f, 2f);
+        _navmesh.speed*= Mathf.Clamp(PlayerPrefs.GetFloat("ZombiesModifier")/1.75f, 1f, 2f);
 
 	}
 	
@@ -165,10 +162,10 @@ public class object_enemy : MonoBehaviour {
 				_au.GetComponent<AudioSource>().Play();
 				_dead = true;
 				_model.parent = null;
-				int _d = Random.Range(0, Drops.Length);
-				if(Drops[_d] != null)
+				int _dropIndex = Random.Range(0, Drops.Length);
+				if(Drops[_dropIndex] != null)
 				{
-					Instantiate(Drops[_d], _t.position + _t.up/2, Quaternion.identity);
+					Instantiate(Drops[_dropIndex], _t.position + _t.up/2, Quaternion.identity);
 				}
 				if(!Boss)
 				{
